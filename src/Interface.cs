@@ -13,6 +13,30 @@ namespace DorbeTra
         public static Int32 FP_END_GROUP_INDEX = 17;
         public static Int32 FP_NUMBER_OF_GROUPS = 16;
 
+        /// <summary>
+        /// Creates an empty set of feature points.
+        /// </summary>
+        public unsafe FeaturePoints()
+        {
+            // The native FDP is built in a 368-byte block, as Dispose_cpp releases it. If
+            // construction throws, only the raw block is freed.
+            VisageSDK.FDP* tempobj = (VisageSDK.FDP*)Module1.@new(368);
+            bool constructed = false;
+            try
+            {
+                m_Impl = tempobj != null ? VisageSDK.FDP.Construct(tempobj) : null;
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Module1.delete((void*)tempobj, 368);
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
         ~FeaturePoints()
         {
             Dispose(false);
@@ -126,6 +150,30 @@ namespace DorbeTra
     {
         private unsafe VisageSDK.ScreenSpaceGazeRepository* m_Impl;
 
+        /// <summary>
+        /// Creates an empty repository.
+        /// </summary>
+        public unsafe ScreenSpaceGazeRepository()
+        {
+            // The native repository is built in an 8-byte block, as Dispose_cpp releases it. If
+            // construction throws, only the raw block is freed.
+            VisageSDK.ScreenSpaceGazeRepository* tempobj = (VisageSDK.ScreenSpaceGazeRepository*)Module1.@new(8);
+            bool constructed = false;
+            try
+            {
+                m_Impl = tempobj != null ? Module1.aqv(tempobj) : null;
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Module1.delete((void*)tempobj, 8);
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
         ~ScreenSpaceGazeRepository()
         {
             Dispose(false);
@@ -232,6 +280,15 @@ namespace DorbeTra
             unsafe
             {
                 Module1.arb(m_Impl,index, x, y);
+                GC.KeepAlive(this);
+            }
+        }
+
+        public unsafe void Add(ScreenSpaceGazeData data)
+        {
+            unsafe
+            {
+                Module1.arb(m_Impl, ScreenSpaceGazeData.managedToUnmanagedScreenSpaceGazeData(data));
                 GC.KeepAlive(this);
             }
         }
@@ -719,6 +776,30 @@ namespace DorbeTra
     public class VisageFaceRecognition : IDisposable
     {
         private unsafe VisageSDK.VisageFaceRecognition* m_Impl;
+
+        /// <summary>
+        /// Creates a face recognition object with an empty gallery.
+        /// </summary>
+        public unsafe VisageFaceRecognition()
+        {
+            // The native object is built in a 72-byte block, as Dispose_cpp releases it. If
+            // construction throws, only the raw block is freed.
+            VisageSDK.VisageFaceRecognition* tempobj = (VisageSDK.VisageFaceRecognition*)Module1.@new(72);
+            bool constructed = false;
+            try
+            {
+                m_Impl = tempobj != null ? VisageSDK.VisageFaceRecognition.Construct(tempobj) : null;
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Module1.delete((void*)tempobj, 72);
+                }
+            }
+            GC.KeepAlive(this);
+        }
 
         ~VisageFaceRecognition()
         {

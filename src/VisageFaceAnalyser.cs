@@ -47,6 +47,23 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// Hands the data path to the native analyser as a zero-terminated 8-bit string.
+        /// </summary>
+        unsafe private void Init(string dataPath)
+        {
+            IntPtr path = Marshal.StringToHGlobalAnsi(dataPath);
+            try
+            {
+                m_Impl->init((sbyte*)path);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(path);
+            }
+            GC.KeepAlive(this);
+        }
+
         ~VisageFaceAnalyser()
         {
             Dispose(false);

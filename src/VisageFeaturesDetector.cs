@@ -18,6 +18,34 @@ namespace DorbeTra
         private bool m_initialized;
 
         /// <summary>
+        /// Creates a VisageFeaturesDetector. The detector initializes on its first detection.
+        /// </summary>
+        unsafe public VisageFeaturesDetector()
+        {
+            // Raw unmanaged block that receives the native detector. It is freed here only if
+            // construction throws; otherwise m_Impl owns it.
+            VisageSDK.VisageFeaturesDetector* impl = (VisageSDK.VisageFeaturesDetector*)Marshal.AllocHGlobal(sizeof(VisageSDK.VisageFeaturesDetector));
+            bool constructed = false;
+            try
+            {
+                if (impl != null)
+                {
+                    *impl = new VisageSDK.VisageFeaturesDetector();
+                }
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Marshal.FreeHGlobal((IntPtr)impl);
+                }
+            }
+            m_Impl = impl;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// Destructor
         /// </summary>
         ~VisageFeaturesDetector()
@@ -64,6 +92,38 @@ namespace DorbeTra
         public int DetectFaces(ValueType frame, VSRect[] faces, float minFaceScale, float maxFaceScale)
         {
             return DetectFaces(frame, faces, minFaceScale, maxFaceScale, true);
+        }
+
+        /// <summary>
+        /// Detects faces bounding box.
+        /// </summary>
+        /// <param name="frame">Image (a VSImage)</param>
+        /// <param name="faces">An array of bounding boxes; at most faces.Length faces are detected</param>
+        /// <param name="minFaceScale">minimum face scale relative to video frame dimension (faces smaller than this will not be detected)</param>
+        /// <param name="maxFaceScale">maximum face scale relative to video frame dimension (faces larger than this will not be detected)</param>
+        /// <param name="useRefinementStep">true to refine the detected boxes</param>
+        /// <returns>the number of faces detected</returns>
+        unsafe public int DetectFaces(ValueType frame, VSRect[] faces, float minFaceScale, float maxFaceScale, bool useRefinementStep)
+        {
+            if (!m_initialized && !Initialize())
+            {
+                return 0;
+            }
+            VSImage image = (VSImage)frame;
+            // Four ints per face: x, y, width, height.
+            int[] boxes = new int[4 * faces.Length];
+            int count;
+            fixed (byte* pixels = image.imageData)
+            fixed (int* box = boxes)
+            {
+                count = m_Impl->detectFaces(pixels, image.width, image.height, image.nChannels, box, faces.Length, minFaceScale, maxFaceScale, useRefinementStep);
+            }
+            for (int i = 0; i < count; i++)
+            {
+                faces[i] = new VSRect { x = boxes[4 * i], y = boxes[4 * i + 1], width = boxes[4 * i + 2], height = boxes[4 * i + 3] };
+            }
+            GC.KeepAlive(this);
+            return count;
         }
 
         /// <summary>

@@ -10,6 +10,50 @@ namespace DorbeTra
     /// </summary>
     public partial class VisageGazeTracker : VisageTracker
     {         
+        /// <summary>
+        /// Creates a VisageGazeTracker: one native gaze tracker whose tracker part the base class
+        /// uses, so the base builds no tracker of its own.
+        /// </summary>
+        public unsafe VisageGazeTracker() : base(NewNativeGazeTracker())
+        {
+        }
+
+        private static unsafe VisageSDK.VisageTracker* NewNativeGazeTracker()
+        {
+            // The base class frees this block with Marshal.FreeHGlobal, after
+            // ReleaseUnmanagedResourcesVGT has released the gaze part.
+            VisageSDK.VisageGazeTracker* impl = (VisageSDK.VisageGazeTracker*)Marshal.AllocHGlobal(sizeof(VisageSDK.VisageGazeTracker));
+            bool constructed = false;
+            try
+            {
+                if (impl != null)
+                {
+                    *impl = new VisageSDK.VisageGazeTracker();
+                }
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Marshal.FreeHGlobal((IntPtr)impl);
+                }
+            }
+            return (VisageSDK.VisageTracker*)impl;
+        }
+
+        /// <summary>
+        /// Releases the gaze part (its calibration data) of the native gaze tracker. The tracker
+        /// part and the block itself are released by the base class.
+        /// </summary>
+        private unsafe void ReleaseUnmanagedResourcesVGT()
+        {
+            if (m_Impl != null)
+            {
+                VisageSDK.VisageGazeTracker.Destroy((VisageSDK.VisageGazeTracker*)m_Impl);
+            }
+            GC.KeepAlive(this);
+        }
 
         /// <summary>
         /// A Dispose method that releases managed and unmanaged resources used for this VisageTracker instance.

@@ -16,6 +16,44 @@ namespace DorbeTra
         unsafe protected VisageSDK.VisageTracker* m_Impl;
 
         /// <summary>
+        /// Creates a VisageTracker with the default configuration.
+        /// </summary>
+        unsafe public VisageTracker()
+        {
+            // Raw unmanaged block that receives the native tracker. It is freed here only if
+            // construction throws; otherwise m_Impl owns it.
+            VisageSDK.VisageTracker* impl = (VisageSDK.VisageTracker*)Marshal.AllocHGlobal(sizeof(VisageSDK.VisageTracker));
+            bool constructed = false;
+            try
+            {
+                if (impl != null)
+                {
+                    *impl = new VisageSDK.VisageTracker();
+                }
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    Marshal.FreeHGlobal((IntPtr)impl);
+                }
+            }
+            m_Impl = impl;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Takes ownership of a native tracker that a derived class has built, whose tracker part
+        /// stands at its start.
+        /// </summary>
+        /// <param name="impl">Native tracker, allocated with Marshal.AllocHGlobal</param>
+        unsafe protected VisageTracker(VisageSDK.VisageTracker* impl)
+        {
+            m_Impl = impl;
+        }
+
+        /// <summary>
         /// Destructor.
         /// </summary>
         ~VisageTracker()
@@ -70,6 +108,51 @@ namespace DorbeTra
         }
 
         /// <summary>
+        /// Tracks faces in a frame. Each FaceData without native data gets it here; the tracker
+        /// then fills FaceData i with the i-th face it finds.
+        /// </summary>
+        /// <param name="frame">Image</param>
+        /// <param name="faceDataArray">One FaceData per face to track</param>
+        /// <returns>the tracking status of each FaceData: 1 when tracked, 0 when not</returns>
+        unsafe public int[] Track(VSImage frame, FaceData[] faceDataArray)
+        {
+            VisageSDK.FaceData** faceData = stackalloc VisageSDK.FaceData*[faceDataArray.Length];
+            for (int i = 0; i < faceDataArray.Length; i++)
+            {
+                if (faceDataArray[i].M_Impl == null)
+                {
+                    // Built in place in a 344-byte block, which FaceData releases with
+                    // Module1.anr and Module1.delete. If construction throws, the raw block is
+                    // freed.
+                    VisageSDK.FaceData* tempobj = (VisageSDK.FaceData*)Module1.@new(344);
+                    bool constructed = false;
+                    try
+                    {
+                        faceDataArray[i].M_Impl = tempobj != null ? VisageSDK.FaceData.Construct(tempobj) : null;
+                        constructed = true;
+                    }
+                    finally
+                    {
+                        if (!constructed)
+                        {
+                            Module1.delete((void*)tempobj, 344);
+                        }
+                    }
+                }
+                faceData[i] = faceDataArray[i].M_Impl;
+            }
+            int[] statuses = new int[faceDataArray.Length];
+            fixed (byte* pixels = frame.imageData)
+            fixed (int* status = statuses)
+            {
+                m_Impl->track(pixels, frame.width, frame.height, frame.nChannels, faceData, status, faceDataArray.Length);
+            }
+            GC.KeepAlive(faceDataArray);
+            GC.KeepAlive(this);
+            return statuses;
+        }
+
+        /// <summary>
         /// Stops VisageTracker.
         /// </summary>
         unsafe public void Stop()
@@ -107,6 +190,22 @@ namespace DorbeTra
                 m_Impl->setIPD(value);
                 GC.KeepAlive(this);
             }
+        }
+
+        /// <HIDDEN />
+        /// <summary>
+        /// Deletes the native VisageTracker instance.
+        /// </summary>
+        unsafe private void DisposeUnmanagedResources()
+        {
+            VisageSDK.VisageTracker* tmp = m_Impl;
+            if (tmp != null)
+            {
+                // m_Impl is nulled, so a later Dispose or the finalizer skips the release.
+                Marshal.FreeHGlobal((IntPtr)tmp);
+                m_Impl = null;
+            }
+            GC.KeepAlive(this);
         }
 
         /// <HIDDEN />
