@@ -1,9 +1,9 @@
 // Stand-in for the closed native face-tracking library: the face analyser and the recognition
-// gallery. The analyser keeps the data path given to init and a frame count per face for stream
-// analysis, which resetStreamAnalysis(-1) sets to 0 for every face and resetStreamAnalysis(i) for
-// face i. The gallery holds descriptors of a fixed size; it starts empty, removing an index that
-// exists shifts the later descriptors down and returns 1, any other index returns 0, and
-// resetting empties it. There is no analysis or recognition model.
+// gallery. The analyser keeps the data path given to init and a stream state per face, which
+// resetStreamAnalysis(-1) clears for every face and resetStreamAnalysis(i) for face i. The gallery
+// holds descriptors of a fixed size; it starts empty, removing an index that exists shifts the
+// later descriptors down and returns 1, any other index returns 0, and resetting empties it.
+// There is no analysis or recognition model.
 using System;
 using System.Runtime.InteropServices;
 
@@ -14,7 +14,7 @@ namespace VisageSDK
     {
         private const int MaxFaces = 16;
         private fixed byte dataPath[1024];
-        private fixed int streamFrames[MaxFaces];
+        private fixed int streamState[MaxFaces];
 
         public void init(sbyte* path)
         {
@@ -32,7 +32,7 @@ namespace VisageSDK
         {
             for (int i = 0; i < MaxFaces; i++)
                 if (faceIndex == -1 || faceIndex == i)
-                    streamFrames[i] = 0;
+                    streamState[i] = 0;
         }
 
         public void clear()
