@@ -120,6 +120,7 @@ namespace DorbeTra
                 {
                     Module1.anu(__delobj);
                     Module1.delete((void*)__delobj, 368);
+                    m_Impl = null;
                 }
             }
             GC.KeepAlive(this);
@@ -312,12 +313,13 @@ namespace DorbeTra
         {
             unsafe
             {
-                Module1.arc(m_Impl);
                 VisageSDK.ScreenSpaceGazeRepository* __delobj = m_Impl;
                 if (__delobj != null)
                 {
+                    Module1.arc(m_Impl);
                     Module1.aqw(__delobj);
                     Module1.delete((void*)__delobj, 8);
+                    m_Impl = null;
                 }
             }
             GC.KeepAlive(this);
@@ -392,6 +394,7 @@ namespace DorbeTra
                 {
                     Module1.anr(__delobj);
                     Module1.delete((void*)__delobj, 344);
+                    m_Impl = null;
                 }
             }
             GC.KeepAlive(this);
@@ -737,6 +740,7 @@ namespace DorbeTra
                 {
                     Module1.aop(__delobj);
                     Module1.delete((void*)__delobj, 408);
+                    nativeConfig = null;
                 }
             }
             GC.KeepAlive(this);
@@ -857,6 +861,7 @@ namespace DorbeTra
                 {
                     Module1.aqh(__delobj);
                     Module1.delete((void*)__delobj, 72);
+                    m_Impl = null;
                 }
             }
             GC.KeepAlive(this);

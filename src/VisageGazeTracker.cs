@@ -176,6 +176,12 @@ namespace DorbeTra
             retVal = VisageSDK.VisageGazeTracker.GetGazeEstimations((VisageSDK.VisageGazeTracker*)m_Impl, repositoryToCpp);
             // The converted result replaces whatever the caller's repository variable held.
             repository = ScreenSpaceGazeRepository.unmanagedToManagedScreenSpaceGazeRepository(repositoryToCpp);
+            // The native repository is only needed for the conversion, so it is torn down right after.
+            if (repositoryToCpp != null)
+            {
+                VisageSDK.ScreenSpaceGazeRepository.Destroy(repositoryToCpp);
+                NativeMethods.Delete((void*)repositoryToCpp, 8);
+            }
             GC.KeepAlive(this);
             return retVal;
         }

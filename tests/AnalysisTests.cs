@@ -26,6 +26,7 @@ namespace DorbeTra.Tests
             Assert.Equal(0, recognition.RemoveDescriptor(0));
             recognition.ResetGallery();
             Assert.Equal(0, recognition.GetDescriptorCount());
+            recognition.Dispose(); // the using block disposes it a second time
         }
     }
 }

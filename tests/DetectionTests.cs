@@ -44,6 +44,7 @@ namespace DorbeTra.Tests
             points.Reset();
             Assert.False(points.FPIsDefined(2, 1) || points.FPIsDetected(2, 1));
             Assert.Equal(new float[3], points.GetFPPos(2, 1));
+            points.Dispose(); // the using block disposes it a second time
         }
 
         [Fact]

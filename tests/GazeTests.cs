@@ -56,6 +56,7 @@ namespace DorbeTra.Tests
 
             repository.Clear();
             Assert.Equal((0, -1, -1), (repository.GetCount(), repository.GetFirst(), repository.GetLast()));
+            repository.Dispose(); // the using block disposes it a second time
         }
     }
 }

@@ -64,7 +64,14 @@ namespace DorbeTra.Tests
             tracker.Reset();
             Assert.Equal(new[] { 1, 0, 0 }, tracker.Track(frame, faces));
             foreach (FaceData face in faces)
+            {
                 face.Dispose();
+                face.Dispose();
+            }
+            // Disposed twice, the old native data must not be handed out again to new FaceData.
+            FaceData[] fresh = { new FaceData(), new FaceData() };
+            Assert.Equal(new[] { 1, 0 }, tracker.Track(frame, fresh));
+            Assert.Equal((0.5f, 0f), (fresh[0].HasMask, fresh[1].HasMask));
         }
 
         [Fact]
@@ -83,6 +90,13 @@ namespace DorbeTra.Tests
             Assert.Equal("ProcessEyes", Assert.Throws<ArgumentOutOfRangeException>(() => config.ProcessEyes = 5).ParamName);
             Assert.Equal("EnableSmoothing", Assert.Throws<ArgumentOutOfRangeException>(() => config.EnableSmoothing = -1).ParamName);
             Assert.Equal(0.1f, config.MinFaceScale);
+
+            // Disposed twice, the old native block must not be shared by two new configurations.
+            config.Dispose();
+            config.Dispose();
+            using VisageConfiguration first = tracker.GetTrackerConfiguration(), second = tracker.GetTrackerConfiguration();
+            first.MinFaceScale = 0.3f;
+            Assert.Equal(0.1f, second.MinFaceScale);
         }
     }
 }
