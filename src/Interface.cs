@@ -31,7 +31,7 @@ namespace DorbeTra
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)tempobj, 368);
+                    Module1.delete(tempobj, 368);
                 }
             }
             GC.KeepAlive(this);
@@ -119,7 +119,7 @@ namespace DorbeTra
                 if (__delobj != null)
                 {
                     Module1.anu(__delobj);
-                    Module1.delete((void*)__delobj, 368);
+                    Module1.delete(__delobj, 368);
                     m_Impl = null;
                 }
             }
@@ -169,7 +169,7 @@ namespace DorbeTra
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)tempobj, 8);
+                    Module1.delete(tempobj, 8);
                 }
             }
             GC.KeepAlive(this);
@@ -220,7 +220,7 @@ namespace DorbeTra
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)tempobj, 8);
+                    Module1.delete(tempobj, 8);
                 }
             }
             // The count is read again on every pass, so each entry is copied in order from index 0
@@ -318,7 +318,7 @@ namespace DorbeTra
                 {
                     Module1.arc(m_Impl);
                     Module1.aqw(__delobj);
-                    Module1.delete((void*)__delobj, 8);
+                    Module1.delete(__delobj, 8);
                     m_Impl = null;
                 }
             }
@@ -393,7 +393,7 @@ namespace DorbeTra
                 if (__delobj != null)
                 {
                     Module1.anr(__delobj);
-                    Module1.delete((void*)__delobj, 344);
+                    Module1.delete(__delobj, 344);
                     m_Impl = null;
                 }
             }
@@ -448,7 +448,7 @@ namespace DorbeTra
                 {
                     if (!constructed)
                     {
-                        Module1.delete((void*)tempobj, 408);
+                        Module1.delete(tempobj, 408);
                     }
                 }
                 nativeConfig = copy;
@@ -739,7 +739,7 @@ namespace DorbeTra
                 if (__delobj != null)
                 {
                     Module1.aop(__delobj);
-                    Module1.delete((void*)__delobj, 408);
+                    Module1.delete(__delobj, 408);
                     nativeConfig = null;
                 }
             }
@@ -753,7 +753,7 @@ namespace DorbeTra
                 if (__delobj != null)
                 {
                     Module1.aop(__delobj);
-                    Module1.delete((void*)__delobj, 408);
+                    Module1.delete(__delobj, 408);
                 }
             }
             GC.KeepAlive(this);
@@ -799,7 +799,7 @@ namespace DorbeTra
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)tempobj, 72);
+                    Module1.delete(tempobj, 72);
                 }
             }
             GC.KeepAlive(this);
@@ -860,7 +860,7 @@ namespace DorbeTra
                 if (__delobj != null)
                 {
                     Module1.aqh(__delobj);
-                    Module1.delete((void*)__delobj, 72);
+                    Module1.delete(__delobj, 72);
                     m_Impl = null;
                 }
             }

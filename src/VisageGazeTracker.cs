@@ -141,7 +141,7 @@ namespace DorbeTra
                 VisageSDK.ScreenSpaceGazeRepository.Destroy(calibratorToCpp);
                 // Destroy does not free the memory, so the 8 bytes are released separately, using
                 // the same size passed to NativeMethods.New in GetGazeEstimations.
-                NativeMethods.Delete((void*)calibratorToCpp, 8);
+                NativeMethods.Delete(calibratorToCpp, 8);
             }
             GC.KeepAlive(this);
         }
@@ -170,17 +170,16 @@ namespace DorbeTra
             finally
             {
                 if (!constructed)
-                    NativeMethods.Delete((void*)memory, 8);
+                    NativeMethods.Delete(memory, 8);
             }
-            float retVal = 0;
-            retVal = VisageSDK.VisageGazeTracker.GetGazeEstimations((VisageSDK.VisageGazeTracker*)m_Impl, repositoryToCpp);
+            float retVal = VisageSDK.VisageGazeTracker.GetGazeEstimations((VisageSDK.VisageGazeTracker*)m_Impl, repositoryToCpp);
             // The converted result replaces whatever the caller's repository variable held.
             repository = ScreenSpaceGazeRepository.unmanagedToManagedScreenSpaceGazeRepository(repositoryToCpp);
             // The native repository is only needed for the conversion, so it is torn down right after.
             if (repositoryToCpp != null)
             {
                 VisageSDK.ScreenSpaceGazeRepository.Destroy(repositoryToCpp);
-                NativeMethods.Delete((void*)repositoryToCpp, 8);
+                NativeMethods.Delete(repositoryToCpp, 8);
             }
             GC.KeepAlive(this);
             return retVal;

@@ -135,7 +135,7 @@ namespace DorbeTra
                     {
                         if (!constructed)
                         {
-                            Module1.delete((void*)tempobj, 344);
+                            Module1.delete(tempobj, 344);
                         }
                     }
                 }
