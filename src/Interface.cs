@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace DorbeTra
 {
@@ -126,7 +125,7 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        unsafe protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -325,7 +324,7 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        unsafe protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -400,7 +399,7 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        unsafe protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -671,7 +670,7 @@ namespace DorbeTra
                 throw new ArgumentException(message, parameter);
         }
 
-        private bool checkFloat([MarshalAs(UnmanagedType.R4)] Single value, string parameterName)
+        private bool checkFloat(Single value, string parameterName)
         {
             if (!Single.IsNaN(value) && !Single.IsInfinity(value))
             {
@@ -697,7 +696,7 @@ namespace DorbeTra
             return false;
         }
 
-        private bool checkFloatArray([MarshalAs(UnmanagedType.LPArray)] Single[] values, string parameterName)
+        private bool checkFloatArray(Single[] values, string parameterName)
         {
             // Checking stops at the first bad entry. For example, for { 1f, float.NaN } the
             // message names index 1. A null array throws NullReferenceException here.
@@ -713,7 +712,7 @@ namespace DorbeTra
             return true;
         }
 
-        private bool checkStringArray([MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.BStr)] string[] values, string parameterName)
+        private bool checkStringArray(string[] values, string parameterName)
         {
             for (int i = 0; i < values.Length; i++)
             {
@@ -759,7 +758,7 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        unsafe protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -867,7 +866,7 @@ namespace DorbeTra
             GC.KeepAlive(this);
         }
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        unsafe protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -61,7 +61,7 @@ namespace DorbeTra
         /// </summary>
         /// <param name="disposing">Parameter to specify if also managed resources should be freed.</param>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             // Both branches release this class's native part before the base class's, and the
             // finally still disposes the base if that release throws.
