@@ -11,7 +11,7 @@ namespace DorbeTra.Tests
             foreach (var b in boxes)
                 for (int y = b.y; y < b.y + b.height; y++)
                     for (int x = b.x; x < b.x + b.width; x++)
-                        frame.imageData[y * 100 + x] = b.value;
+                        frame.imageData[y * frame.width + x] = b.value;
             return frame;
         }
 
