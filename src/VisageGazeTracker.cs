@@ -105,7 +105,7 @@ namespace DorbeTra
 
 
         /// <summary>
-        /// Adds callibration point.
+        /// Adds calibration point.
         /// </summary>
 
         public unsafe void AddGazeCalibrationPoint(float x, float y)
